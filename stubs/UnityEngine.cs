@@ -235,6 +235,8 @@ namespace UnityEngine
 	{
 		internal bool awoken;
 
+		internal Action update;
+
 		private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
 		internal override Component Copy()
@@ -371,8 +373,10 @@ namespace UnityEngine
 			{
 				waitingForStart.Remove(next);
 				next.Call("Start");
-				if (next.Find("Update") != null)
+				MethodInfo update = next.Find("Update");
+				if (update != null)
 				{
+					next.update = update.CreateDelegate<Action>(next);
 					updating.Add(next);
 				}
 			}
@@ -381,7 +385,7 @@ namespace UnityEngine
 			{
 				if (behaviour.gameObject.activeInHierarchy && !behaviour.gameObject.destroyed)
 				{
-					behaviour.Call("Update");
+					behaviour.update();
 				}
 			}
 			foreach (Coroutine coroutine in coroutines.ToArray())
