@@ -245,8 +245,8 @@ public class GameManager : MonoBehaviour
 			spawnerEnemies3.myDificulty = 0;
 			spawnerPower.delayRange.x = 10f;
 			spawnerPowerHealth.delayRange.x = 10f;
-			spawnerPower.delayRange.x = 15f;
-			spawnerPowerHealth.delayRange.x = 15f;
+			spawnerPower.delayRange.y = 15f;
+			spawnerPowerHealth.delayRange.y = 15f;
 			bestTime = PlayerPrefs.GetFloat("EasyBestTime");
 		}
 		else if (mDificulty)
