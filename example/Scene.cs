@@ -50,9 +50,10 @@ public static class Scene
 
 		GameObject managerGo = Make("GameManager", null, "GameManager");
 		managerGo.SetActive(false);
+		// SpellChange starts before GameManager, as on a restart: the round's start has the last word on the equipped spells.
+		SpellChange spellChange = managerGo.AddComponent<SpellChange>();
 		GameManager manager = managerGo.AddComponent<GameManager>();
 		managerGo.AddComponent<TimeManager>();
-		SpellChange spellChange = managerGo.AddComponent<SpellChange>();
 		DebugText debugText = managerGo.AddComponent<DebugText>();
 		managerGo.AddComponent<ProcessAds>();
 

@@ -30,15 +30,17 @@ public abstract class Play
 	// Runs the commands and returns what was logged meanwhile.
 	protected static string Do(params string[] commands)
 	{
+		return Logged(() => Array.ForEach(commands, Player.Run));
+	}
+
+	protected static string Logged(Action action)
+	{
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
 		Console.SetOut(log);
 		try
 		{
-			foreach (string command in commands)
-			{
-				Player.Run(command);
-			}
+			action();
 		}
 		finally
 		{
@@ -60,5 +62,20 @@ public abstract class Play
 	protected static T[] All<T>() where T : Component
 	{
 		return UnityEngine.Object.FindObjectsOfType<T>();
+	}
+
+	protected static SpawnerEnemies Spawner(int id)
+	{
+		return All<SpawnerEnemies>().Single(spawner => spawner.myID == id);
+	}
+
+	protected static EffectSettings[] Spells()
+	{
+		return Engine.Objects.Select(go => go.GetComponent<EffectSettings>()).Where(spell => spell?.Target != null).ToArray();
+	}
+
+	protected static string Sprite(string name)
+	{
+		return Find(name).GetComponent<Image>().sprite.name;
 	}
 }
