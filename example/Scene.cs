@@ -107,13 +107,13 @@ public static class Scene
 		spellChange.ForwardArrow = Make("ForwardArrow", shop);
 		spellChange.BackwardArrow = Make("BackwardArrow", shop);
 		spellChange.TestEnemyGo = Make("TestAsteroid", null, "Enemy");
-		spellChange.GreenLockedGo = Ui<Image>("GreenDiamond", superPowers);
-		spellChange.RedLockedGo = Ui<Image>("RedDiamond", superPowers);
-		spellChange.BlueLockedGo = Ui<Image>("BlueDiamond", superPowers);
-		spellChange.JuaLockedGo = Ui<Image>("JuaReward", superPowers);
+		spellChange.lockedSprite = Art("Locked", 1)[0];
+		spellChange.GreenLockedGo = Locked("GreenDiamond", superPowers, spellChange.lockedSprite);
+		spellChange.RedLockedGo = Locked("RedDiamond", superPowers, spellChange.lockedSprite);
+		spellChange.BlueLockedGo = Locked("BlueDiamond", superPowers, spellChange.lockedSprite);
+		spellChange.JuaLockedGo = Locked("JuaReward", superPowers, spellChange.lockedSprite);
 		spellChange.TwitterLockedGo = Ui<Image>("TwitterReward", superPowers);
 		spellChange.FaceBookLockedGo = Ui<Image>("FacebookReward", superPowers);
-		spellChange.lockedSprite = Art("Locked", 1)[0];
 		spellChange.unlockedSprite = Art("Unlocked", 1)[0];
 		spellChange.WeaponSprites = Art("Spell", 10);
 
@@ -141,6 +141,13 @@ public static class Scene
 	{
 		GameObject go = Make(name, parent);
 		go.AddComponent<T>();
+		return go;
+	}
+
+	private static GameObject Locked(string name, GameObject parent, Sprite locked)
+	{
+		GameObject go = Ui<Image>(name, parent);
+		go.GetComponent<Image>().sprite = locked;
 		return go;
 	}
 
