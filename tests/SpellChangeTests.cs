@@ -70,7 +70,9 @@ public class SpellChangeTests : Play
 	{
 		GameManager game = Start();
 		OpenShop(1);
-		Do("press ProcessWeaponEquipToggle false", "press ProcessBackwardSpell", "press ProcessWeaponEquipToggle false");
+		Do("press ProcessWeaponEquipToggle false", "press ProcessBackwardSpell");
+		Find("Equipped").GetComponent<Toggle>().isOn = false;
+		Do("press ProcessWeaponEquipToggle false");
 		Assert.Equal(new[] { true, false }, Shop.equippedWeapons.Take(2));
 		Assert.Equal("Atleast one spell has to be equipped", Shown("DebugText"));
 		Assert.True(Find("Equipped").GetComponent<Toggle>().isOn);
