@@ -16,13 +16,14 @@ namespace UnityEngine
 		{
 			GameObject source = original as GameObject ?? (original as Component).gameObject;
 			GameObject clone = new GameObject(source.name);
-			clone.activeSelf = source.activeSelf;
+			clone.activeSelf = false;
 			clone.tag = source.tag;
 			clone.transform.position = source.transform.position;
 			foreach (Component component in source.components.Skip(1))
 			{
 				clone.Attach(component.Copy());
 			}
+			clone.SetActive(source.activeSelf);
 			return original is GameObject ? clone as T : clone.components[source.components.IndexOf(original as Component)] as T;
 		}
 
