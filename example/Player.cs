@@ -64,15 +64,12 @@ public static class Player
 		actions.Clear();
 	}
 
-	// A tag picks its first active object; another name an element of the GUI; X,Y a point of the screen.
+	// X,Y is a point of the screen; the name of an image of the GUI touches it; else a tag picks its first active object.
 	private static Gesture Touch(string what)
 	{
 		Gesture gesture = new Gesture();
 		GameObject element = Engine.Objects.FirstOrDefault(go => go.name == what && go.GetComponent<Image>() != null);
-		if (what == null)
-		{
-		}
-		else if (what.Contains(','))
+		if (what?.Contains(',') == true)
 		{
 			gesture.position = Parse<Vector2>(what);
 		}
