@@ -28,9 +28,9 @@ public static class Scene
 		Make("MainCamera", null, "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
 		GameObject messages = Make("MessageCanvas");
 		GameObject gameCanvas = Make("GameCanvas");
-		GameObject gameOver = Make("GameOverMenu");
-		GameObject shop = Make("SpellChangeCanvas");
-		GameObject superPowers = Make("SuperPowerCanvas");
+		GameObject gameOver = Canvas("GameOverMenu", "GAME OVER");
+		GameObject shop = Canvas("SpellChangeCanvas", "SPELLS");
+		GameObject superPowers = Canvas("SuperPowerCanvas", "SUPER POWERS");
 
 		GameObject explosion = Prefab("Explosion", "Explosion");
 		explosion.AddComponent<RecycleGameObject>();
@@ -62,7 +62,7 @@ public static class Scene
 
 		manager.MainAudio = Make("MainAudio").AddComponent<AudioSource>();
 		manager.PauseAudio = Make("PauseAudio").AddComponent<AudioSource>();
-		manager.ExtraLifeCanvas = Make("ExtraLifeCanvas");
+		manager.ExtraLifeCanvas = Canvas("ExtraLifeCanvas", "EXTRA LIFE? WATCH AN AD");
 		manager.GameCanvasGo = gameCanvas;
 		manager.playerHealthBarGo = Ui<EnergyBar>("PlayerHealthBar", gameCanvas);
 		manager.playerGoldBarGo = Ui<Text>("JuaCount", gameCanvas);
@@ -91,7 +91,7 @@ public static class Scene
 		spellChange.SpellChangeCanvasGo = shop;
 		spellChange.SuperPowerCanvasGo = superPowers;
 		spellChange.GameCanvas = gameCanvas;
-		spellChange.PauseCanvas = Make("PauseCanvas");
+		spellChange.PauseCanvas = Canvas("PauseCanvas", "PAUSED");
 		spellChange.SpellTitleTextGo = Ui<Text>("SpellTitle", shop);
 		spellChange.SpellImageGo = Ui<Image>("SpellImage", shop);
 		spellChange.SpeedBarGo = Ui<EnergyBar>("SpeedBar", shop);
@@ -117,7 +117,7 @@ public static class Scene
 		spellChange.unlockedSprite = Art("Unlocked", 1)[0];
 		spellChange.WeaponSprites = Art("Spell", 10);
 
-		GameObject achievements = Make("AchievementsCanvas");
+		GameObject achievements = Canvas("AchievementsCanvas", "ACHIEVEMENTS");
 		ProcessAcheivementsCanvas acheivementsCanvas = achievements.AddComponent<ProcessAcheivementsCanvas>();
 		acheivementsCanvas.acheivedColor = new Color(1f, 0.8f, 0f);
 		acheivementsCanvas.TimeAcheivements = Texts(achievements, "Survived", new[] { "1Minute", "5Minutes", "10Minutes", "20Minutes", "30Minutes" });
@@ -134,6 +134,14 @@ public static class Scene
 		GameObject go = new GameObject(name);
 		go.tag = tag;
 		go.transform.parent = parent?.transform;
+		return go;
+	}
+
+	// A menu, with the title that tells it on the screen.
+	private static GameObject Canvas(string name, string title)
+	{
+		GameObject go = Make(name);
+		Ui<Text>(name + "Title", go).GetComponent<Text>().text = title;
 		return go;
 	}
 
