@@ -101,11 +101,11 @@ public static class Scene
 		spellChange.DescriptionTextGo = Ui<Text>("Description", shop);
 		spellChange.SpellCountTextGo = Ui<Text>("Count", shop);
 		spellChange.CountCost = Ui<Text>("CountCost", shop);
-		spellChange.SpellLockedGo = Make("SpellLocked", shop);
-		spellChange.SpellUnlockedGo = Make("SpellUnlocked", shop);
+		spellChange.SpellLockedGo = Picture("SpellLocked", shop);
+		spellChange.SpellUnlockedGo = Picture("SpellUnlocked", shop);
 		spellChange.EquippedToggleGo = Ui<Toggle>("Equipped", shop);
-		spellChange.ForwardArrow = Make("ForwardArrow", shop);
-		spellChange.BackwardArrow = Make("BackwardArrow", shop);
+		spellChange.ForwardArrow = Picture("ForwardArrow", shop);
+		spellChange.BackwardArrow = Picture("BackwardArrow", shop);
 		spellChange.TestEnemyGo = Make("TestAsteroid", null, "Enemy");
 		spellChange.lockedSprite = Art("Locked", 1)[0];
 		spellChange.GreenLockedGo = Locked("GreenDiamond", superPowers, spellChange.lockedSprite);
@@ -157,6 +157,12 @@ public static class Scene
 		GameObject go = Ui<Image>(name, parent);
 		go.GetComponent<Image>().sprite = locked;
 		return go;
+	}
+
+	// An image with a blank placeholder named after it.
+	private static GameObject Picture(string name, GameObject parent)
+	{
+		return Locked(name, parent, Art(name, 1)[0]);
 	}
 
 	private static GameObject[] Texts(GameObject parent, string prefix, string[] names)

@@ -199,9 +199,10 @@ public class GameManagerTests : Play
 		Assert.Equal((0f, true, "00:03"), (Time.timeScale, game.gamePaused, Shown("TimeSurvived")));
 		Assert.All(All<SpawnerEnemies>(), spawner => Assert.False(spawner.active));
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
-		Assert.Equal((false, true), (game.MainAudio.isPlaying, game.PauseAudio.isPlaying));
+		Assert.Equal((false, true, "PAUSED"), (game.MainAudio.isPlaying, game.PauseAudio.isPlaying, Shown("PauseCanvasTitle")));
+		Assert.True(Find("PauseCanvas").activeSelf);
 		Do("press ProcessResumeButton");
-		Assert.Equal((1f, false), (Time.timeScale, game.gamePaused));
+		Assert.Equal((1f, false, false), (Time.timeScale, game.gamePaused, Find("PauseCanvas").activeSelf));
 		Assert.All(All<SpawnerEnemies>(), spawner => Assert.True(spawner.active));
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Enemy").Length);
 		Assert.Equal((true, false), (game.MainAudio.isPlaying, game.PauseAudio.isPlaying));
