@@ -37,11 +37,12 @@ public static class Player
 				break;
 			case "press":
 				string[] receiver = words[1].Split('.');
-				GameObject.FindWithTag(receiver.Length > 1 ? receiver[0] : "GameManager").SendMessage(receiver.Last(), words.Length > 2 ? Value(words[2]) : null);
+				GameObject target = GameObject.FindWithTag(receiver.Length > 1 ? receiver[0] : "GameManager");
+				target.SendMessage(receiver.Last(), words.Length > 2 ? Value(words[2]) : null);
 				if (words[1] == "ProcessPauseButton" || words[1] == "ProcessResumeButton")
 				{
 					// The pause and resume buttons' editor wiring also opens and closes the pause menu.
-					GameObject.FindWithTag("GameManager").GetComponent<SpellChange>().PauseCanvas.SetActive(words[1] == "ProcessPauseButton");
+					target.GetComponent<SpellChange>().PauseCanvas.SetActive(words[1] == "ProcessPauseButton");
 				}
 				break;
 			case "fall":
