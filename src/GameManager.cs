@@ -479,7 +479,7 @@ public class GameManager : MonoBehaviour
 			if (_enemies < spawnerEnemies2.enemiesUnlocked)
 			{
 				string send = "Unleashing --- " + EnemyName[spawnerEnemies2.enemiesUnlocked - 1];
-				_enemies = spawnerEnemies2.enemiesUnlocked + 1;
+				_enemies = spawnerEnemies2.enemiesUnlocked;
 				debugText.SendDebugText(send);
 			}
 			UpdateGUI();
@@ -657,6 +657,7 @@ public class GameManager : MonoBehaviour
 				{
 					SA_Singleton<UM_GameServiceManager>.Instance.UnlockAchievement("900asteroids");
 				}
+				nextEnemiesAchivement = int.MaxValue;
 			}
 		}
 		if (timeElapsed > 960f)
@@ -1218,15 +1219,21 @@ public class GameManager : MonoBehaviour
 		{
 			superPowerRedBarGo.SetActive(true);
 			superRedBar.valueCurrent = 100;
+			if (!superPowerRedEnabled)
+			{
+				StartCoroutine(ProcessRedPower());
+			}
 			superPowerRedEnabled = true;
-			StartCoroutine(ProcessRedPower());
 		}
 		else if (value == 3)
 		{
 			superPowerBlueBarGo.SetActive(true);
 			superBlueBar.valueCurrent = 100;
+			if (!superPowerBlueEnabled)
+			{
+				StartCoroutine(ProcessBluePower());
+			}
 			superPowerBlueEnabled = true;
-			StartCoroutine(ProcessBluePower());
 		}
 	}
 

@@ -183,6 +183,7 @@ public class ProcessAds : MonoBehaviour, IRevMobListener
         }
         else
         {
+            return false;
         }
         return true;
     }

@@ -425,6 +425,7 @@ public class SpellChange : MonoBehaviour
 			{
 				gameManager.currBullet = temp;
 				equippedWeaponID = temp;
+				spellSwitched = true;
 			}
 			else
 			{
@@ -679,6 +680,11 @@ public class SpellChange : MonoBehaviour
 				twitterLockedImage.sprite = lockedSprite;
 				PlayerPrefs.SetInt("twitterLocked", 1);
 			}
+			else
+			{
+				debugText.SendDebugText("Twitter reward is not yet unlocked");
+				return;
+			}
 		}
 		else if(value == 6)
 		{
@@ -691,6 +697,11 @@ public class SpellChange : MonoBehaviour
 				fbLockedImage.sprite = lockedSprite;
 				PlayerPrefs.SetInt("facebookLocked", 1);
 			}
+			else
+			{
+				debugText.SendDebugText("Facebook reward is not yet unlocked");
+				return;
+			}
 		}
         else
         {
@@ -700,7 +711,7 @@ public class SpellChange : MonoBehaviour
 
 		if(viewAd)
 		{
-			ProcessAds.ShowRewardedVideo();
+			itemPresent = ProcessAds.ShowRewardedVideo() && ProcessAds.rewardedVideoCompleted;
 
 			if(itemPresent)
 			{

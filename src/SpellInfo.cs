@@ -29,6 +29,7 @@ public class SpellInfo {
 	public SpellInfo(int SpellID, string SpellTitle, float SpellSpeed,int SpellPower,
 		int SpellCount, Sprite SpellImage)
 	{
+		this.SpellID = SpellID;
 		this.SpellTitle = SpellTitle;
 		this.SpellSpeed = SpellSpeed;
 		this.SpellPower = SpellPower;

@@ -273,5 +273,9 @@ public class easyTouchSwipe : FsmStateAction
 		Down = null;
 		Left = null;
 		Right = null;
+		UpLeft = null;
+		UpRight = null;
+		DownLeft = null;
+		DownRight = null;
 	}
 }

@@ -126,6 +126,9 @@ public class GameManagerTests : Play
 		Assert.True(game.superPowerRedEnabled && game.superPowerBlueEnabled);
 		Do("wait 2.05");
 		Assert.Equal(90, Find("SuperPowerRedBar").GetComponent<EnergyBar>().valueCurrent);
+		GameObjectUtil.Instantiate(spawner.superPowerPrefabs[0], new Vector3(1f, 1f, 0f));
+		Do("tap SuperPowerRed", "wait 2.05");
+		Assert.Equal(90, Find("SuperPowerRedBar").GetComponent<EnergyBar>().valueCurrent);
 		Do("wait 20");
 		Assert.False(game.superPowerRedEnabled || game.superPowerBlueEnabled);
 		Assert.False(Find("SuperPowerBlueBar").activeSelf);
@@ -189,6 +192,8 @@ public class GameManagerTests : Play
 		Spawner(1).totalEnemiesSpawned = 501;
 		Assert.DoesNotContain("achievement", Do("wait 0.5"));
 		Assert.StartsWith("Acheivement: Survived 500 Asteroids\nZEUS", Shown("DebugText"));
+		Do("wait 3.1");
+		Assert.Equal("", Shown("DebugText"));
 	}
 
 	[Fact]

@@ -218,14 +218,17 @@ public class PartsTests : Play
 		Assert.Contains("EasyTouchDrag.storeDraggedObjectAs: Box", shown);
 	}
 
+	// The finger starts 2.81 left of the box, which keeps that offset as it follows the finger, at its own depth.
 	[Theory]
-	[InlineData("", 2.81f)]
-	[InlineData(" reverseAxis=true", -2.81f)]
-	public void DragWithTwoFingers(string fields, float x)
+	[InlineData("")]
+	[InlineData(" reverseAxis=true")]
+	[InlineData(" specifyDraggableObject=true reverseAxis=true")]
+	public void DragWithTwoFingers(string fields)
 	{
 		Start();
-		Do("fsm EasyTouchDrag finger=DoubleFinger" + fields, "gesture On_DragStart2Fingers Box position=360,640", "gesture On_Drag2Fingers Box position=540,960");
-		Assert.Equal(x, (float)System.Math.Round(GameObject.FindWithTag("Box").transform.position.x, 2));
+		Do("fsm EasyTouchDrag finger=DoubleFinger" + fields, "gesture On_DragStart2Fingers Box position=180,640", "gesture On_Drag2Fingers Box position=540,960");
+		Vector3 box = GameObject.FindWithTag("Box").transform.position;
+		Assert.Equal((5.62f, 5f, 0f), ((float)System.Math.Round(box.x, 2), box.y, box.z));
 	}
 
 	[Fact]

@@ -127,5 +127,7 @@ public class SpellChangeTests : Play
 		Assert.Equal("Unlocked", Sprite(image));
 		Assert.Contains(share, Do("press ProcessViewSuperPower " + reward));
 		Assert.Equal((3100, "Locked", 1), (game.playerGold, Sprite(image), PlayerPrefs.GetInt(image == "TwitterReward" ? "twitterLocked" : "facebookLocked")));
+		string again = Do("press ProcessViewSuperPower " + reward);
+		Assert.Equal((false, share.Split(' ')[0] + " reward is not yet unlocked"), (again.Contains("rewarded video"), Shown("DebugText")));
 	}
 }

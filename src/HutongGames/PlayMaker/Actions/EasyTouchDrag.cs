@@ -121,7 +121,7 @@ namespace HutongGames.PlayMaker.Actions
                     if (reverseAxis == true)
                     {
                         Vector3 position = gesture.GetTouchToWorldPoint(gameO.transform.position.z - EasyTouch.GetCamera(0).transform.position.z);
-                        gameO.transform.position = deltaPosition - position;
+                        gameO.transform.position = position + deltaPosition;
                     }
                     else
                     {
@@ -135,7 +135,7 @@ namespace HutongGames.PlayMaker.Actions
                 if (reverseAxis == true)
                 {
                     Vector3 position = gesture.GetTouchToWorldPoint(gesture.pickedObject.transform.position.z - EasyTouch.GetCamera(0).transform.position.z);
-                    gesture.pickedObject.transform.position = deltaPosition - position;
+                    gesture.pickedObject.transform.position = position + deltaPosition;
                 }
                 else
                 {
@@ -172,13 +172,13 @@ namespace HutongGames.PlayMaker.Actions
                 if (reverseAxis == true)
                 {
                     gesture.pickedObject.GetComponent<Rigidbody>().isKinematic = true;
-                    Vector3 position = gesture.GetTouchToWorldPoint(EasyTouch.GetCamera(0).transform.position.z - gesture.pickedObject.transform.position.z);
+                    Vector3 position = gesture.GetTouchToWorldPoint(gesture.pickedObject.transform.position.z - EasyTouch.GetCamera(0).transform.position.z);
                     deltaPosition = gesture.pickedObject.transform.position - position;
                 }
                 else
                 {
                     gesture.pickedObject.GetComponent<Rigidbody>().isKinematic = true;
-                    Vector3 position = gesture.GetTouchToWorldPoint(EasyTouch.GetCamera(0).transform.position.z - gesture.pickedObject.transform.position.z);
+                    Vector3 position = gesture.GetTouchToWorldPoint(gesture.pickedObject.transform.position.z - EasyTouch.GetCamera(0).transform.position.z);
                     deltaPosition = position - gesture.pickedObject.transform.position;
                 }
             }
