@@ -39,10 +39,10 @@ public static class Player
 				string[] receiver = words[1].Split('.');
 				GameObject target = GameObject.FindWithTag(receiver.Length > 1 ? receiver[0] : "GameManager");
 				target.SendMessage(receiver.Last(), words.Length > 2 ? Value(words[2]) : null);
-				if (words[1] == "ProcessPauseButton" || words[1] == "ProcessResumeButton")
+				if (receiver.Last() == "ProcessPauseButton" || receiver.Last() == "ProcessResumeButton")
 				{
 					// The pause and resume buttons' editor wiring also opens and closes the pause menu.
-					target.GetComponent<SpellChange>().PauseCanvas.SetActive(words[1] == "ProcessPauseButton");
+					target.GetComponent<SpellChange>()?.PauseCanvas.SetActive(receiver.Last() == "ProcessPauseButton");
 				}
 				break;
 			case "fall":
@@ -109,7 +109,7 @@ public static class Player
 			{
 				field.SetValue(action, new FsmEvent(field.Name));
 			}
-			else if (field.FieldType.Namespace == typeof(Fsm).Namespace && field.FieldType.IsClass)
+			else if (field.FieldType.Namespace == typeof(Fsm).Namespace && field.FieldType.IsClass && field.GetValue(action) == null)
 			{
 				field.SetValue(action, Activator.CreateInstance(field.FieldType));
 			}
