@@ -37,12 +37,13 @@ public static class Player
 				break;
 			case "press":
 				string[] receiver = words[1].Split('.');
+				string method = receiver.Last();
 				GameObject target = GameObject.FindWithTag(receiver.Length > 1 ? receiver[0] : "GameManager");
-				target.SendMessage(receiver.Last(), words.Length > 2 ? Value(words[2]) : null);
-				if (receiver.Last() == "ProcessPauseButton" || receiver.Last() == "ProcessResumeButton")
+				target.SendMessage(method, words.Length > 2 ? Value(words[2]) : null);
+				if (method == "ProcessPauseButton" || method == "ProcessResumeButton")
 				{
 					// The pause and resume buttons' editor wiring also opens and closes the pause menu.
-					target.GetComponent<SpellChange>()?.PauseCanvas.SetActive(receiver.Last() == "ProcessPauseButton");
+					target.GetComponent<SpellChange>()?.PauseCanvas.SetActive(method == "ProcessPauseButton");
 				}
 				break;
 			case "fall":
