@@ -127,28 +127,28 @@ public class GameManager : MonoBehaviour
 	private void Start()
 	{
 		ExtraLifeCanvas.SetActive(false);
-		Vector3 vector = camera.ViewportToWorldPoint(new Vector3(0.1f, 1f, 10f));
-		Vector3 vector2 = camera.ViewportToWorldPoint(new Vector3(0.5f, 1f, 10f));
-		Vector3 vector3 = camera.ViewportToWorldPoint(new Vector3(0.9f, 1f, 10f));
-		Vector3 vector4 = camera.ViewportToWorldPoint(new Vector3(0.3f, 1f, 10f));
-		Vector3 vector5 = camera.ViewportToWorldPoint(new Vector3(0.7f, 1f, 10f));
+		Vector3 enemy1SpawnerPosition = camera.ViewportToWorldPoint(new Vector3(0.1f, 1f, 10f));
+		Vector3 enemy2SpawnerPosition = camera.ViewportToWorldPoint(new Vector3(0.5f, 1f, 10f));
+		Vector3 enemy3SpawnerPosition = camera.ViewportToWorldPoint(new Vector3(0.9f, 1f, 10f));
+		Vector3 healthSpawnerPosition = camera.ViewportToWorldPoint(new Vector3(0.3f, 1f, 10f));
+		Vector3 powerSpawnerPosition = camera.ViewportToWorldPoint(new Vector3(0.7f, 1f, 10f));
 		spellChangeScript = GetComponent<SpellChange>();
 		enemy1SpawnerInstance = Instantiate<GameObject>(enemySpawner);
-		enemy1SpawnerInstance.transform.position = vector;
+		enemy1SpawnerInstance.transform.position = enemy1SpawnerPosition;
 		spawnerEnemies1 = enemy1SpawnerInstance.GetComponent<SpawnerEnemies>();
 		enemy2SpawnerInstance = Instantiate<GameObject>(enemySpawner);
-		enemy2SpawnerInstance.transform.position = vector2;
+		enemy2SpawnerInstance.transform.position = enemy2SpawnerPosition;
 		spawnerEnemies2 = enemy2SpawnerInstance.GetComponent<SpawnerEnemies>();
 		enemy3SpawnerInstance = Instantiate<GameObject>(enemySpawner);
-		enemy3SpawnerInstance.transform.position = vector3;
+		enemy3SpawnerInstance.transform.position = enemy3SpawnerPosition;
 		spawnerEnemies3 = enemy3SpawnerInstance.GetComponent<SpawnerEnemies>();
 		healthSpawnerInstance = Instantiate<GameObject>(healthSpawner);
 		spawnerPowerHealth = healthSpawnerInstance.GetComponent<SpawnerPowerandHealth>();
-		healthSpawnerInstance.transform.position = vector4;
+		healthSpawnerInstance.transform.position = healthSpawnerPosition;
 		powerSpawnerInstance = Instantiate<GameObject>(powerSpawner);
 		spawnerPower = powerSpawnerInstance.GetComponent<Spawner>();
-		powerSpawnerInstance.transform.position = vector5;
-		debugText = base.gameObject.GetComponent<DebugText>();
+		powerSpawnerInstance.transform.position = powerSpawnerPosition;
+		debugText = gameObject.GetComponent<DebugText>();
 		goldCountText = playerGoldBarGo.GetComponent<Text>();
 		timeText = timerBarGo.GetComponent<Text>();
 		switchWeaponImage = switchWeaponGo.GetComponent<Image>();
@@ -206,16 +206,16 @@ public class GameManager : MonoBehaviour
 		nextEnemiesAchivement = 50;
 		nextTimeAcheivement = 60f;
 		gamesCount = PlayerPrefs.GetInt("GamesCount");
-		int num;
-		int @int = PlayerPrefs.GetInt("DIFICULTY");
-		if (@int == 2)
+		int enemiesUnlocked;
+		int dificulty = PlayerPrefs.GetInt("DIFICULTY");
+		if (dificulty == 2)
 		{
 			eDificulty = true;
 			mDificulty = false;
 			hDificulty = false;
 			killedForFirstTime = false;
 		}
-		else if (@int == 1)
+		else if (dificulty == 1)
 		{
 			eDificulty = false;
 			mDificulty = true;
@@ -292,7 +292,7 @@ public class GameManager : MonoBehaviour
 			bulletsCount[2] = 200;
 			bulletsCount[3] = 100;
 			bestEnemiesSurvival = 0;
-			num = 1;
+			enemiesUnlocked = 1;
 			_enemies = 1;
 		}
 		else
@@ -314,12 +314,12 @@ public class GameManager : MonoBehaviour
 			bulletsCount[7] = PlayerPrefs.GetInt("BulletsCount7");
 			bulletsCount[8] = PlayerPrefs.GetInt("BulletsCount8");
 			bulletsCount[9] = PlayerPrefs.GetInt("BulletsCount9");
-			num = PlayerPrefs.GetInt("EnemiesUnlocked");
-			_enemies = num;
-			int int2 = PlayerPrefs.GetInt("ShowHelp");
+			enemiesUnlocked = PlayerPrefs.GetInt("EnemiesUnlocked");
+			_enemies = enemiesUnlocked;
+			int savedShowHelp = PlayerPrefs.GetInt("ShowHelp");
 			if (showHelp)
 			{
-				if (int2 != 0)
+				if (savedShowHelp != 0)
 				{
 					showHelp = true;
 				}
@@ -331,7 +331,7 @@ public class GameManager : MonoBehaviour
 		}
 		if (hvMarkBuild)
 		{
-			num = 10;
+			enemiesUnlocked = 10;
 			bulletsUnlocked = 10;
 			playerGold = 5000;
 		}
@@ -359,9 +359,9 @@ public class GameManager : MonoBehaviour
 			spawnerEnemies2.useEnemies = 7;
 			spawnerEnemies3.useEnemies = 7;
 		}
-		spawnerEnemies1.HVRestart(num);
-		spawnerEnemies2.HVRestart(num);
-		spawnerEnemies3.HVRestart(num);
+		spawnerEnemies1.HVRestart(enemiesUnlocked);
+		spawnerEnemies2.HVRestart(enemiesUnlocked);
+		spawnerEnemies3.HVRestart(enemiesUnlocked);
 		for (int i = 0; i < 10; i++)
 		{
 			if (gamesCount == 0)
@@ -384,7 +384,7 @@ public class GameManager : MonoBehaviour
 				spellChangeScript.equippedWeapons[i] = false;
 			}
 		}
-		if (playerGold < 500 && 200 > bulletsCount[0] + bulletsCount[1] + bulletsCount[2] + bulletsCount[3] + bulletsCount[(4)] + bulletsCount[(5)] + bulletsCount[(6)] + bulletsCount[(7)] + bulletsCount[(8)] + bulletsCount[(9)])
+		if (playerGold < 500 && 200 > bulletsCount[0] + bulletsCount[1] + bulletsCount[2] + bulletsCount[3] + bulletsCount[4] + bulletsCount[5] + bulletsCount[6] + bulletsCount[7] + bulletsCount[8] + bulletsCount[9])
 		{
 			bulletsCount[0] = 200;
 			bulletsCount[1] = 200;
@@ -1397,7 +1397,7 @@ public class GameManager : MonoBehaviour
 		GameObjectUtil.Resume();
 		GameObjectUtil.DestroyAll();
 		spellContainer.BroadcastMessage("HVRestart");
-		base.gameObject.SendMessage("HVRestart");
+		gameObject.SendMessage("HVRestart");
 		GameOverMenuGo.SetActive(false);
 		MainAudio.Stop();
 		ResetGame();
