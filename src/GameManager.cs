@@ -978,8 +978,7 @@ public class GameManager : MonoBehaviour
 
 	private void On_TouchDown(Gesture gesture)
 	{
-		var yes = true;
-		if (gameStarted && doTouchProcessing == yes)
+		if (gameStarted && doTouchProcessing)
 		{
 			doTouchProcessing = false;
 			var targetSpeed = 0f;
@@ -989,11 +988,11 @@ public class GameManager : MonoBehaviour
 				{
 					if (bulletsCount[currBullet] > 0)
 					{
-						var component = Instantiate<GameObject>(bulletPrefabs[currBullet]).GetComponent<Transform>();
+						var spellTransform = Instantiate<GameObject>(bulletPrefabs[currBullet]).GetComponent<Transform>();
 						bulletsCount[currBullet]--;
-						component.position = new Vector3(0f, -15f, 0f);
-						component.parent = spellContainer.transform;
-						var effectSettings = component.GetComponent<EffectSettings>();
+						spellTransform.position = new Vector3(0f, -15f, 0f);
+						spellTransform.parent = spellContainer.transform;
+						var effectSettings = spellTransform.GetComponent<EffectSettings>();
 						if (effectSettings != null)
 						{
 							effectSettings.Target = gesture.pickedObject;
@@ -1084,11 +1083,11 @@ public class GameManager : MonoBehaviour
 				{
 					if (bulletsCount[currBullet] > 0)
 					{
-						var component = Instantiate<GameObject>(bulletPrefabs[currBullet]).GetComponent<Transform>();
+						var spellTransform = Instantiate<GameObject>(bulletPrefabs[currBullet]).GetComponent<Transform>();
 						bulletsCount[currBullet]--;
-						component.position = new Vector3(0f, -15f, 0f);
-						component.parent = spellContainer.transform;
-						var effectSettings = component.GetComponent<EffectSettings>();
+						spellTransform.position = new Vector3(0f, -15f, 0f);
+						spellTransform.parent = spellContainer.transform;
+						var effectSettings = spellTransform.GetComponent<EffectSettings>();
 						if (effectSettings != null)
 						{
 							effectSettings.Target = gesture.pickedObject;
@@ -1127,26 +1126,26 @@ public class GameManager : MonoBehaviour
 				if (gesture.pickedUIElement != null && gesture.pickedUIElement.name == "SwitchWeapon" && !disablePause)
 				{
 					Debug.Log("Touched SwitchWeapon");
-					var tempBullont = currBullet;
+					var nextBullet = currBullet;
 					for (var i = 0; i < 10; i++)
 					{
-						tempBullont++;
-						if (tempBullont > 9)
+						nextBullet++;
+						if (nextBullet > 9)
 						{
-							tempBullont = 0;
+							nextBullet = 0;
 						}
-						if (tempBullont == currBullet)
+						if (nextBullet == currBullet)
 						{
 							break;
 						}
-						if (spellChangeScript.equippedWeapons[tempBullont])
+						if (spellChangeScript.equippedWeapons[nextBullet])
 						{
 							break;
 						}
 					}
-					if (tempBullont != currBullet)
+					if (nextBullet != currBullet)
 					{
-						currBullet = tempBullont;
+						currBullet = nextBullet;
 						switchWeaponImage.sprite = spellChangeScript.spellInfo[currBullet].SpellImage;
 						bulletsCountText.text = bulletsCount[currBullet].ToString();
 						spellChangeScript.equippedWeaponID = currBullet;
@@ -1170,16 +1169,14 @@ public class GameManager : MonoBehaviour
 
 			else
 			{
-				var z = 10;
-				var vector3 = camera.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, z));
-				emptyGo.transform.position = vector3;
+				emptyGo.transform.position = camera.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 10));
 				if (bulletsCount[currBullet] > 0)
 				{
-					var component = Instantiate<GameObject>(bulletPrefabs[currBullet]).GetComponent<Transform>();
+					var spellTransform = Instantiate<GameObject>(bulletPrefabs[currBullet]).GetComponent<Transform>();
 					bulletsCount[currBullet]--;
-					component.position = new Vector3(0f, -15f, 0f);
-					component.parent = spellContainer.transform;
-					var effectSettings = component.GetComponent<EffectSettings>();
+					spellTransform.position = new Vector3(0f, -15f, 0f);
+					spellTransform.parent = spellContainer.transform;
+					var effectSettings = spellTransform.GetComponent<EffectSettings>();
 					if (effectSettings != null)
 					{
 						effectSettings.Target = emptyGo;
