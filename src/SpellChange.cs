@@ -398,23 +398,23 @@ public class SpellChange : MonoBehaviour
 	{
 		if((value == false) && (currSpell == gameManager.currBullet))
 		{
-			int temp = gameManager.currBullet;
+			int nextBullet = gameManager.currBullet;
 			bool alternateEquipPresent = false;
 
 			for(int i=0; i<10; i++)
 			{
-				temp++;
-				if(temp > 9)
+				nextBullet++;
+				if(nextBullet > 9)
 				{
-					temp = 0;
+					nextBullet = 0;
 				}
 
-				if(temp == gameManager.currBullet)
+				if(nextBullet == gameManager.currBullet)
 				{
 					break;
 				}
 
-				if(equippedWeapons[temp])
+				if(equippedWeapons[nextBullet])
 				{
 					alternateEquipPresent = true;
 					break;
@@ -423,8 +423,8 @@ public class SpellChange : MonoBehaviour
 
 			if(alternateEquipPresent)
 			{
-				gameManager.currBullet = temp;
-				equippedWeaponID = temp;
+				gameManager.currBullet = nextBullet;
+				equippedWeaponID = nextBullet;
 				spellSwitched = true;
 			}
 			else
@@ -461,9 +461,9 @@ public class SpellChange : MonoBehaviour
 			}
 		}
 
-		if((!spellInfo[currSpell].SpellUnlocked) && (gameManager.playerGold >= 5000))
+		if((!spellInfo[currSpell].SpellUnlocked) && (gameManager.playerGold >= spellInfo[currSpell].SpellCost))
 		{
-			gameManager.playerGold -= 5000;
+			gameManager.playerGold -= spellInfo[currSpell].SpellCost;
 			gameManager.bulletsUnlocked = currSpell + 1;
 			gameManager.bulletsCount[currSpell] += 100;
 			spellInfo[currSpell].SpellUnlocked = true;
@@ -590,7 +590,7 @@ public class SpellChange : MonoBehaviour
 
 			if((gesture.pickedObject != null) && (gesture.pickedObject.tag == "Enemy"))
 			{
-				Transform newTransform = ((GameObject)Instantiate(gameManager.bulletPrefabs[currSpell])).GetComponent<Transform>();
+				Transform newTransform = Instantiate(gameManager.bulletPrefabs[currSpell]).GetComponent<Transform>();
 
                 newTransform.position = new Vector3(10, 7, 0);
 
